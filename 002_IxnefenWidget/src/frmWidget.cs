@@ -488,7 +488,7 @@ namespace Ixnefen.Widget
         /// </summary> 
         public void SetBackgroundBitmap(string strFilename)
         {
-            Bitmap backgroundBitmap = new Bitmap(strFilename);
+            Bitmap backgroundBitmap = new Bitmap(ImageClone(strFilename));
             // The top-left pixel of the skin image is taken as the transparent color. The skin
             // must have a background-colored corner, or the whole rectangle stays opaque.
             Color transparencyColor = backgroundBitmap.GetPixel(0, 0);
@@ -521,7 +521,7 @@ namespace Ixnefen.Widget
         /// <summary>
         /// 비트맵에서 투명색을 제외한 영역을 만든다
         /// </summary>
-        protected Region BitmapToRegion(Bitmap bitmap, Color transparencyColor)
+        protected internal static Region BitmapToRegion(Bitmap bitmap, Color transparencyColor)
         {
             if (bitmap == null)
                 throw new ArgumentNullException("Bitmap", "Bitmap cannot be null!");
@@ -787,9 +787,11 @@ namespace Ixnefen.Widget
         }
         private Image ImageClone(String path)
         {
-            // Image.FromFile keeps the file locked until the image is disposed. Returning a clone
-            // frees the file, so a new push image can later be downloaded over it.
-            using (Image im = Image.FromFile(path))
+            // The file is read through a stream (a GDI+ load by path ignores MONO_IOMAP) and kept
+            // open only while loading. Returning a clone frees the file, so a new push image can
+            // later be downloaded over it.
+            using (FileStream fs = File.OpenRead(path))
+            using (Image im = Image.FromStream(fs))
             {
                 return (Image)im.Clone();
             }
