@@ -82,18 +82,10 @@ namespace ServiceStub
             DataSet data = new DataSet();
             string file = Path.Combine(_DataFolder, fileName);
             if (File.Exists(file)) data.ReadXml(file);
+            if (data.Tables.Contains(tableName)) return data.Tables[tableName].DefaultView.ToTable(tableName, false, columns);
 
             DataTable table = new DataTable(tableName);
             foreach (string column in columns) table.Columns.Add(column);
-            if (data.Tables.Contains(tableName))
-            {
-                foreach (DataRow row in data.Tables[tableName].Rows)
-                {
-                    DataRow copy = table.NewRow();
-                    foreach (string column in columns) copy[column] = row[column];
-                    table.Rows.Add(copy);
-                }
-            }
             return table;
         }
 

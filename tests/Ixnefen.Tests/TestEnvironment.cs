@@ -58,6 +58,27 @@ namespace Ixnefen.Tests
             _Service.Kill();
         }
 
+        public void WriteShortcut(string name, string icon)
+        {
+            File.WriteAllText(Path.Combine(Data, "Shortcut.xml"), string.Format(
+                "<Shortcuts><Shortcut><IcName>old</IcName><IcPath>old.ico</IcPath><IcDescription>old</IcDescription></Shortcut>" +
+                "<Shortcut><IcName>{0}</IcName><IcPath>{1}</IcPath><IcDescription>위젯 실행</IcDescription></Shortcut></Shortcuts>", name, icon));
+        }
+
+        /// <summary>
+        /// Notifications of the service stand-in: image name, then how many minutes ago it was registered.
+        /// </summary>
+        public void WriteNotifications(params string[] imageAndMinutesAgo)
+        {
+            string rows = "";
+            for (int i = 0; i < imageAndMinutesAgo.Length; i += 2)
+            {
+                rows += string.Format("<Notification><NTImagePath>{0}</NTImagePath><NTURL>http://www.store-site.example/event.html?id={1}</NTURL><NTRegDate>{2:yyyy-MM-dd HH:mm:ss}</NTRegDate></Notification>",
+                    imageAndMinutesAgo[i], i, DateTime.Now.AddMinutes(-int.Parse(imageAndMinutesAgo[i + 1])));
+            }
+            File.WriteAllText(Path.Combine(Data, "Notification.xml"), "<Notifications>" + rows + "</Notifications>");
+        }
+
         /// <summary>
         /// Whether the browser stand-in was asked for an address holding part, within seconds.
         /// </summary>

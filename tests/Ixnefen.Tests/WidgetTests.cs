@@ -80,7 +80,7 @@ namespace Ixnefen.Tests
         public void NotificationShowsThePopupWhoseClickOpensTheLinkAndWhoseCloseHidesIt()
         {
             File.Copy(Path.Combine(TestEnvironment.Root, "stubs", "ServiceStub", "data", "push", "sample.jpg"), Path.Combine(_Env.Data, "push", "popup1.jpg"), true);
-            ServiceInterfaceTests.WriteNotifications(_Env, "popup1.jpg", "1");
+            _Env.WriteNotifications("popup1.jpg", "1");
 
             using (OpenWidget open = new OpenWidget())
             {
@@ -108,7 +108,7 @@ namespace Ixnefen.Tests
         [Fact]
         public void NotificationImageOutsideThePushFolderIsNotDownloaded()
         {
-            ServiceInterfaceTests.WriteNotifications(_Env, @"..\..\outside.jpg", "1");
+            _Env.WriteNotifications(@"..\..\outside.jpg", "1");
             File.WriteAllText(Path.Combine(_Env.Data, "outside.jpg"), "x");
 
             using (OpenWidget open = new OpenWidget())
@@ -142,7 +142,7 @@ namespace Ixnefen.Tests
         public void ShortcutCheckCreatesTheServiceShortcutWithItsIcon()
         {
             File.Copy(Path.Combine(TestEnvironment.Root, "stubs", "ServiceStub", "data", "shortcut", "widget.ico"), Path.Combine(_Env.Data, "shortcut", "story.ico"), true);
-            ServiceInterfaceTests.WriteShortcut(_Env, "스토리 위젯", "story.ico");
+            _Env.WriteShortcut("스토리 위젯", "story.ico");
             string icon = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "resource", "shortcut", "story.ico");
 
             using (OpenWidget open = new OpenWidget())
@@ -159,7 +159,7 @@ namespace Ixnefen.Tests
         [Fact]
         public void ShortcutOutsideTheDesktopIsNotWritten()
         {
-            ServiceInterfaceTests.WriteShortcut(_Env, @"..\outside", "story.ico");
+            _Env.WriteShortcut(@"..\outside", "story.ico");
 
             using (OpenWidget open = new OpenWidget())
             {
