@@ -97,7 +97,6 @@ namespace Ixnefen.Tests
             string record = Path.Combine(bin, "msiexec.txt");
             TestEnvironment.WriteScript(Path.Combine(bin, "msiexec.exe"), "echo \"$@\" > \"" + record + "\"");
             File.Copy("/bin/sleep", Path.Combine(bin, "Ixnefen.Widget"));
-            Process.Start("chmod", "+x \"" + Path.Combine(bin, "Ixnefen.Widget") + "\"").WaitForExit();
             Process widget = Process.Start(Path.Combine(bin, "Ixnefen.Widget"), "60");
 
             Process uninstall = TestEnvironment.Run("mono", "\"" + Path.Combine(TestEnvironment.Out, "Ixnefen.Widget.UnInstall", "Ixnefen.Widget.UnInstall.exe") + "\"", bin);

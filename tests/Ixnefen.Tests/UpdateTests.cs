@@ -48,7 +48,6 @@ namespace Ixnefen.Tests
                 File.Copy(file, target, true);
             }
             File.Copy("/proc/self/exe", Path.Combine(app, "Ixnefen.Widget"), true);
-            Process.Start("chmod", "+x \"" + Path.Combine(app, "Ixnefen.Widget") + "\"").WaitForExit();
 
             Configuration config = ConfigurationManager.OpenExeConfiguration(Path.Combine(app, "Ixnefen.Widget.exe"));
             foreach (KeyValueConfigurationElement setting in config.AppSettings.Settings)
