@@ -606,6 +606,7 @@ namespace Ixnefen.Widget
 
         private void 종료ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            notifyIcon1.Dispose();
             Dispose(true);
             Close();
         }

@@ -62,6 +62,18 @@ namespace Ixnefen.Tests
         }
 
         [Fact]
+        public void ExitDisposesTheTrayIcon()
+        {
+            using (OpenWidget open = new OpenWidget())
+            {
+                bool disposed = false;
+                TestEnvironment.Field<NotifyIcon>(open.Form, "notifyIcon1").Disposed += (sender, e) => disposed = true;
+                TestEnvironment.Call(open.Form, "종료ToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.True(disposed);
+            }
+        }
+
+        [Fact]
         public void SecondStartExitsWhileTheWidgetRuns()
         {
             using (SingleProgramInstance running = new SingleProgramInstance("x5k6yz"))
