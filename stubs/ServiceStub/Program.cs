@@ -4,6 +4,7 @@
 //   Notification.xml  <Notifications><Notification><NTImagePath/><NTURL/><NTRegDate/></Notification>...
 //   log.txt           one line per SetLog call, appended
 //   update/           the files of the next update; UpdateList.xml lists them
+//   widget.html       the widget's content page (URL_WebBrowser)
 //   anything else     served as a file (shortcut icons under shortcut/, push images under push/)
 // Usage: ServiceStub.exe PORT DATAFOLDER
 using System;
