@@ -16,7 +16,7 @@ namespace Ixnefen.Widget
         /// Passing IntPtr.Zero for rc invalidates the whole client area.
         /// </summary>
         [DllImport("user32.dll", EntryPoint = "InvalidateRect", SetLastError = true)]
-        public static extern Int64 InvalidateRect(IntPtr hwnd, IntPtr rc, Boolean bErase);
+        public static extern Boolean InvalidateRect(IntPtr hwnd, IntPtr rc, Boolean bErase);
 
         /// <summary>
         /// Repaints at once only if the window has an update region, so call it after
@@ -91,7 +91,7 @@ namespace Ixnefen.Widget
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         public static extern void SHChangeNotify(
            //Events that occur.
-           long wEventId,
+           Int32 wEventId,
            //Flag indicating the meaning of the dwItem1 and 
            //dwItem2 parameters. 
            UInt32 uFlags,
@@ -101,7 +101,7 @@ namespace Ixnefen.Widget
            IntPtr dwItem2);
 
         //Flags for the SHChangeNotify function. 
-        internal const long SHCNE_ASSOCCHANGED = 0x08000000;
+        internal const Int32 SHCNE_ASSOCCHANGED = 0x08000000;
         /// <summary>
         /// SHChangeNotify with SHCNE_ASSOCCHANGED takes no items, so both item pointers are passed
         /// as IntPtr.Zero with this flag.

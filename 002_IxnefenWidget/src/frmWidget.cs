@@ -151,7 +151,9 @@ namespace Ixnefen.Widget
         }
         void _Timer_WebBrowser_Tick(object sender, EventArgs e)
         {
-            webBrowser1.Refresh();
+            // With no network at start no page was set: it is loaded now instead.
+            if (webBrowser1.Url == null) webBrowser1.Url = new Uri(_UserSetting.URL_WebBrowser, UriKind.Absolute);
+            else webBrowser1.Refresh();
         }
 
         bool _WebIsFirstLoad = true;
@@ -403,8 +405,12 @@ namespace Ixnefen.Widget
         {
             try
             {
-                
-                if (File.Exists(_PushPopupBackgroundImagePath))
+                // A failed download leaves no file behind, so the stored image name counts as no popup.
+                if (e.Error != null || e.Cancelled)
+                {
+                    DeleteFile(_PushPopupBackgroundImagePath);
+                }
+                else if (File.Exists(_PushPopupBackgroundImagePath))
                 {
                     PushPopupInfo info = (PushPopupInfo)e.UserState;
                     this._PushPopupLinkURL = info.LinkUrl;
@@ -488,12 +494,15 @@ namespace Ixnefen.Widget
         /// </summary> 
         public void SetBackgroundBitmap(string strFilename)
         {
-            Bitmap backgroundBitmap = new Bitmap(ImageClone(strFilename));
-            // The top-left pixel of the skin image is taken as the transparent color. The skin
-            // must have a background-colored corner, or the whole rectangle stays opaque.
-            Color transparencyColor = backgroundBitmap.GetPixel(0, 0);
+            using (Image image = ImageClone(strFilename))
+            using (Bitmap backgroundBitmap = new Bitmap(image))
+            {
+                // The top-left pixel of the skin image is taken as the transparent color. The skin
+                // must have a background-colored corner, or the whole rectangle stays opaque.
+                Color transparencyColor = backgroundBitmap.GetPixel(0, 0);
 
-            SetBackgroundBitmap(backgroundBitmap, transparencyColor);
+                SetBackgroundBitmap(backgroundBitmap, transparencyColor);
+            }
         }
         /// <summary>
         /// 배경이미지 설정
@@ -595,8 +604,9 @@ namespace Ixnefen.Widget
 
                 Process.Start(psInfo);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
         private void notifyIcon1_DoubleClick(object sender, EventArgs e)
@@ -801,7 +811,8 @@ namespace Ixnefen.Widget
         private void 컨텐츠새로고침ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             IsShow(true);
-            webBrowser1.Refresh();
+            if (webBrowser1.Url == null) webBrowser1.Url = new Uri(_UserSetting.URL_WebBrowser, UriKind.Absolute);
+            else webBrowser1.Refresh();
         }
         private void MyMessage(String msg)
         {
@@ -877,7 +888,14 @@ namespace Ixnefen.Widget
                 {
                     if (File.Exists(fi.FullName))
                     {
-                        File.Delete(fi.FullName);                        
+                        try
+                        {
+                            File.Delete(fi.FullName);
+                        }
+                        catch (Exception ex)
+                        {
+                            if (IsDebug) MyMessage(ex.Message);
+                        }
                     }
                 }
             }

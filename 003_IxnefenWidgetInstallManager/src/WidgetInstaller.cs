@@ -170,8 +170,9 @@ namespace Ixnefen.Widget.InstallManager
                 string iconLocation = string.Format(@"{0}Ixnefen\Widget\resource\shortcut\default.ico", sAPPDATAFOLDER);
                 ShellLink.Create(shortcutPath, targetPath, "[마이쇼핑] 위젯 실행", iconLocation);
             }
-            catch
+            catch (Exception ex)
             {
+                throw new InstallException(ex.Message, ex);
             }
             finally
             {

@@ -262,7 +262,7 @@ namespace VelvoMex
         {
             if (str != null && str != "")
             {
-                return str.Replace("--", "").Replace(";", "");
+                return str.Replace("--", "").Replace(";", "").Replace("'", "''");
             }
             return defaultValue;
         }

@@ -3,6 +3,8 @@ using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Ixnefen.Widget.Update;
 using Xunit;
 
@@ -82,6 +84,37 @@ namespace Ixnefen.Tests
             File.SetLastWriteTime(installed, Released.AddSeconds(-1));
             Assert.Equal(1, UpdateCount(client));
             File.Delete(Path.Combine(_Env.Data, "update", "rules.txt"));
+        }
+
+        [Fact]
+        public void FailedDownloadIsNotAppliedAndEndsTheUpdate()
+        {
+            PutUpdate("lost.txt", "new");
+            string app = TestEnvironment.NewFolder() + "/";
+            AutoUpdate autoUpdate = new AutoUpdate();
+            autoUpdate.SetConfig(new ClientInfo
+            {
+                ApplicationRootPath = app,
+                UpdaterClientRootPath = app,
+                HTTPFileVersionCheckPath = TestEnvironment.ServiceBase + "/UpdateList.xml",
+                HTTPFileDownloadBasePath = TestEnvironment.ServiceBase + "/missing/",
+            });
+            string status = null;
+            bool completed = false;
+            autoUpdate.UpdateStatusChanged += (sender, e) => status = e.TransferingInfo.Status;
+            autoUpdate.UpdateCompleted += (sender, e) => completed = true;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try
+            {
+                autoUpdate.Run();
+                Assert.True(TestEnvironment.WaitUntil(() => status == "업데이트 파일을 내려받지 못하였습니다.", 10));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(_Env.Data, "update", "lost.txt"));
+            }
+            Assert.False(completed);
+            Assert.False(File.Exists(Path.Combine(app, "ApplicationPatch", "lost.txt")));
         }
 
         [Fact]

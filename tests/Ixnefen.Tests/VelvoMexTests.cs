@@ -42,5 +42,21 @@ namespace Ixnefen.Tests
             Assert.Contains("<a href=List.aspx?Page=2>", navigator);
             Assert.DoesNotContain("Page=4", navigator);
         }
+
+        [Fact]
+        public void QuotesOfARequestValueAreDoubled()
+        {
+            Assert.Equal("O''Brien", new VelvoMex.WebUtil(null).SQLInjectionConvert("O'Brien"));
+        }
+
+        [Fact]
+        public void WriteFileCreatesTheFolderThatItWritesIn()
+        {
+            string folder = Path.Combine(TestEnvironment.NewFolder(), "logs");
+
+            VelvoMex.Util.FileHandler.WriteFile(folder, "log.txt", "first");
+
+            Assert.Equal("first", File.ReadAllText(Path.Combine(folder, "log.txt")).Trim());
+        }
     }
 }

@@ -147,6 +147,7 @@ namespace Ixnefen.Widget.Update
             else
             {
                 _WebClient = new WebClient();
+                this.components.Add(_WebClient);
                 _WebClient.DownloadFileCompleted += new AsyncCompletedEventHandler(_WebClient_DownloadFileCompleted);
                 _WebClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(_WebClient_DownloadProgressChanged);
 
@@ -209,6 +210,15 @@ namespace Ixnefen.Widget.Update
         void _WebClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             LinkedListNode<RemoteFile> currentNode = (LinkedListNode<RemoteFile>)e.UserState;
+
+            // A failed download is not applied: what it left is removed and the update stops here.
+            if (e.Error != null || e.Cancelled)
+            {
+                if (File.Exists(currentNode.Value.DownloadPath)) File.Delete(currentNode.Value.DownloadPath);
+                _TransferingInfo.Status = "업데이트 파일을 내려받지 못하였습니다.";
+                this.OnUpdateStatusChanged(_TransferingInfo);
+                return;
+            }
 
             File.SetLastWriteTime(currentNode.Value.DownloadPath, currentNode.Value.LastModified);
 

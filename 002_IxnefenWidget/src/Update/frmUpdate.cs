@@ -338,8 +338,12 @@ namespace Ixnefen.Widget.Update
 						{
 							File.Copy(patchFile, _ClientInfo.ApplicationRunExe, true);
 						}
-						catch
+						catch (Exception ex)
 						{
+							// The old patcher is not started as if the update had been applied.
+							MessageBox.Show(ex.Message);
+							Application.Exit();
+							return;
 						}
 					}
 
@@ -355,8 +359,10 @@ namespace Ixnefen.Widget.Update
 					Application.Exit();
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				MessageBox.Show(ex.Message);
+				Application.Exit();
 			}
 			finally
 			{

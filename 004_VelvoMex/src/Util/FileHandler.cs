@@ -66,7 +66,7 @@ namespace VelvoMex.Util
                 //윈도우
                 Encoding ec = Encoding.Default;
 
-                CreateFolder(writerFolderPath);
+                CreateFolder(writerFolderPath + "\\");
 
                 if (overwrite)
                 {
@@ -117,7 +117,7 @@ namespace VelvoMex.Util
         {
             lock (typeof(FileHandler))
             {
-                CreateFolder(writerFolderPath);
+                CreateFolder(writerFolderPath + "\\");
 
                 CreateFile(writerFolderPath + "\\" + writerFileName);
 

@@ -11,7 +11,7 @@ namespace VelvoMex.Util
         {
             RegistryKey key = global_root_key;
             if (subkeys != null) {
-                for (int i = 0; i < subkeys.Length; i++) {
+                for (int i = 0; i < subkeys.Length && key != null; i++) {
                     key = key.OpenSubKey(subkeys[i]);
                 }
             }
@@ -31,7 +31,9 @@ namespace VelvoMex.Util
             RegistryKey key = global_root_key;
             if (subkeys != null) {
                 for (int i = 0; i < subkeys.Length; i++) {
+                    RegistryKey parent = key;
                     key = key.CreateSubKey(subkeys[i]);
+                    if (parent != global_root_key) parent.Close();
                 }
             }
             return key;
@@ -47,38 +49,38 @@ namespace VelvoMex.Util
 
         public static object GetValue(string name, object default_value, RegistryKey global_root_key, params string[] subkeys)
         {
-            RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkeys);
-            return key.GetValue(name, default_value);
+            using (RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkeys))
+                return key.GetValue(name, default_value);
         }
 
         public static object GetValue(string name, object default_value, RegistryKey global_root_key, string subkey)
         {
-            RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkey);
-            return key.GetValue(name, default_value);
+            using (RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkey))
+                return key.GetValue(name, default_value);
         }
 
         public static void SetValue(string name, object value, RegistryKey global_root_key, params string[] subkeys)
         {
-            RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkeys);
-            key.SetValue(name, value);
+            using (RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkeys))
+                key.SetValue(name, value);
         }
 
         public static void SetValue(string name, object value, RegistryKey global_root_key, string subkey)
         {
-            RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkey);
-            key.SetValue(name, value);
+            using (RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkey))
+                key.SetValue(name, value);
         }
 
         public static void DeleteValue(string name, RegistryKey global_root_key, params string[] subkeys)
         {
-            RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkeys);
-            key.DeleteValue(name, false);
+            using (RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkeys))
+                key.DeleteValue(name, false);
         }
 
         public static void DeleteValue(string name, RegistryKey global_root_key, string subkey)
         {
-            RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkey);
-            key.DeleteValue(name, false);
+            using (RegistryKey key = RegistryManager.CreateSubKey(global_root_key, subkey))
+                key.DeleteValue(name, false);
         }
 
         public static object LoadBinaryValue(RegistryKey key, string name, object default_value)
