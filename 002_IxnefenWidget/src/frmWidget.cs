@@ -151,6 +151,10 @@ namespace Ixnefen.Widget
         }
         void _Timer_WebBrowser_Tick(object sender, EventArgs e)
         {
+            RefreshWebBrowser();
+        }
+        private void RefreshWebBrowser()
+        {
             // With no network at start no page was set: it is loaded now instead.
             if (webBrowser1.Url == null) webBrowser1.Url = new Uri(_UserSetting.URL_WebBrowser, UriKind.Absolute);
             else webBrowser1.Refresh();
@@ -811,8 +815,7 @@ namespace Ixnefen.Widget
         private void 컨텐츠새로고침ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             IsShow(true);
-            if (webBrowser1.Url == null) webBrowser1.Url = new Uri(_UserSetting.URL_WebBrowser, UriKind.Absolute);
-            else webBrowser1.Refresh();
+            RefreshWebBrowser();
         }
         private void MyMessage(String msg)
         {
