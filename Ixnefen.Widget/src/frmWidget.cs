@@ -271,7 +271,7 @@ namespace Ixnefen.Widget
                                     AppConfig.Write("Cur_ShortCut_Name", Path.GetFileNameWithoutExtension(New_Source));
                                     AppConfig.Write("Cur_ShortCut_Icon_Path", Path.GetFileName(New_IcPath));
 
-                                    NativeMethods.SHChangeNotify(0x08000000, 0, IntPtr.Zero, IntPtr.Zero);
+                                    NativeMethods.SHChangeNotify(NativeMethods.SHCNE_ASSOCCHANGED, NativeMethods.SHCNF_IDLIST, IntPtr.Zero, IntPtr.Zero);
                                 }
                                 catch
                                 {
