@@ -26,7 +26,7 @@ namespace Ixnefen.Widget
         /// <summary>
         /// The popup does not start to disappear while the mouse is over it.
         /// </summary>
-        public bool KeepVisibleOnMousOver { get; set; }
+        public bool KeepVisibleOnMouseOver { get; set; }
         /// <summary>
         /// The popup rises again when the mouse comes over it while it disappears.
         /// </summary>
@@ -121,7 +121,7 @@ namespace Ixnefen.Widget
                     if (Slide(_VisibleTop, elapsed, _TimeToShow)) SetState(TaskbarStates.Visible);
                     break;
                 case TaskbarStates.Visible:
-                    if (_MouseOver && KeepVisibleOnMousOver) SetState(TaskbarStates.Visible);
+                    if (_MouseOver && KeepVisibleOnMouseOver) SetState(TaskbarStates.Visible);
                     else if (elapsed >= _TimeToStay) SetState(TaskbarStates.Disappearing);
                     break;
                 case TaskbarStates.Disappearing:

@@ -40,7 +40,7 @@ namespace Ixnefen.Widget
 
         TaskbarNotifier _PushPopupTaskbarNotifier;
 
-        bool _TimerFristRun = true;
+        bool _TimerFirstRun = true;
 
         #endregion
         public frmWidget()
@@ -322,7 +322,7 @@ namespace Ixnefen.Widget
                 this._PushPopupTaskbarNotifier.TitleClickable = false;
                 this._PushPopupTaskbarNotifier.ContentClickable = false;
                 this._PushPopupTaskbarNotifier.EnableSelectionRectangle = true;
-                this._PushPopupTaskbarNotifier.KeepVisibleOnMousOver = true;
+                this._PushPopupTaskbarNotifier.KeepVisibleOnMouseOver = true;
                 this._PushPopupTaskbarNotifier.ReShowOnMouseOver = true;   
 
             }
@@ -340,13 +340,13 @@ namespace Ixnefen.Widget
         private void OnTimerPushChecker(object sender, EventArgs e)
         {
             //최초 실행 후에는 설정된 주기로 체크
-            if (_TimerFristRun)
+            if (_TimerFirstRun)
             {
                 // Runs only on the first tick. The first check fires 10 seconds after start, and
                 // later checks use the configured period minus those same 10 seconds. For example,
                 // 30 minutes gives 30*60*1000 - 10000 = 1,790,000 ms.
                 _Timer_PushPopup.Interval = (_UserSetting.SET_PushPopupCheckIntervalMinute) * 60 * 1000 - (10 * 1000);
-                _TimerFristRun = false;
+                _TimerFirstRun = false;
             }
 
             try

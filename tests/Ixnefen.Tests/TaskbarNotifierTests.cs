@@ -13,7 +13,7 @@ namespace Ixnefen.Tests
             using (TaskbarNotifier popup = new TaskbarNotifier())
             {
                 popup.SetBackgroundBitmap(new Bitmap(100, 50), Color.FromArgb(255, 0, 255));
-                popup.KeepVisibleOnMousOver = true;
+                popup.KeepVisibleOnMouseOver = true;
 
                 popup.Show("", "", 100, 300, 100, 0, 0);
                 Assert.True(TestEnvironment.WaitUntil(() => !popup.Visible, 5));

@@ -201,9 +201,9 @@ namespace Ixnefen.Widget.Update
         void _WebClient_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             _TransferingInfo.TransferingLength = e.BytesReceived;
-            double elaspedSeconds = (DateTime.Now - _StartedAt).TotalSeconds;
-            double totalSeconds = elaspedSeconds * 100 / _TransferingInfo.TotalLengthPercent;
-            _TransferingInfo.RemainingSeconds = totalSeconds - elaspedSeconds;
+            double elapsedSeconds = (DateTime.Now - _StartedAt).TotalSeconds;
+            double totalSeconds = elapsedSeconds * 100 / _TransferingInfo.TotalLengthPercent;
+            _TransferingInfo.RemainingSeconds = totalSeconds - elapsedSeconds;
             this.OnUpdateProgressChanged(_TransferingInfo);
         }
 
