@@ -393,16 +393,16 @@ namespace Ixnefen.Widget.Update
         public event EventHandler<UpdatableFileFoundEventArgs> UpdatableFileFound;   
         public class UpdatableFileFoundEventArgs : EventArgs
         {
-            RemoteFile _RemoteFiles;
-            public RemoteFile RemoteFiles
+            RemoteFile _RemoteFile;
+            public RemoteFile RemoteFile
             {
-                get { return _RemoteFiles; }
-                set { _RemoteFiles = value; }
+                get { return _RemoteFile; }
+                set { _RemoteFile = value; }
             }
 
             public UpdatableFileFoundEventArgs(RemoteFile remoteFile)
             {
-                this.RemoteFiles = remoteFile;
+                this.RemoteFile = remoteFile;
             }
         }
 

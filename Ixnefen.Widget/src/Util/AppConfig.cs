@@ -21,16 +21,16 @@ namespace Ixnefen.Widget.Util
             {
                 // ConfigurationUserLevel.None opens the exe's own config file, shared by every
                 // user, not a per-user file.
-                Configuration XmlDoc = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);    //打开App.Config文件
-                if (XmlDoc.AppSettings.Settings[key] == null)   //如果App.Config文件中不存在的key节点时
+                Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);    //打开App.Config文件
+                if (config.AppSettings.Settings[key] == null)   //如果App.Config文件中不存在的key节点时
                 {
-                    XmlDoc.AppSettings.Settings.Add(key, value);    //增加新增一个key节点，并设置value
+                    config.AppSettings.Settings.Add(key, value);    //增加新增一个key节点，并设置value
                 }
                 else
                 {
-                    XmlDoc.AppSettings.Settings[key].Value = value; //App.Config文件中存在的key节点时，修改key的值为value
+                    config.AppSettings.Settings[key].Value = value; //App.Config文件中存在的key节点时，修改key的值为value
                 }
-                XmlDoc.Save();  //保存
+                config.Save();  //保存
                 // Without this refresh, ConfigurationManager.AppSettings keeps its cached values
                 // and Read would still return the old value after Write.
                 ConfigurationManager.RefreshSection("appSettings"); //强制重新加载配置文件的更改的值  
