@@ -302,12 +302,6 @@ namespace Ixnefen.Widget
                     PopupBgPath = SystemInfo.ApplicationBaseDirectory + @"Resource\push\current.jpg";
                 }
                 String PopupCloseImagePath = SystemInfo.ApplicationBaseDirectory + @"Resource\push\close.bmp";
-                String PopupViewUrl = "http://www.ixnefenstory.com";
-
-                if (_UserSetting.URL_PushNotificationLink != "")
-                {
-                    PopupViewUrl = _UserSetting.URL_PushNotificationLink;
-                }
 
                 this._PushPopupTaskbarNotifier = new TaskbarNotifier();
                 
@@ -572,7 +566,6 @@ namespace Ixnefen.Widget
 
         private void ucImageButton1_OnExecute()
         {
-            int _Width = contextMenuStrip1.Width;
             contextMenuStrip1.Show(Location.X - contextMenuStrip1.Width+16, Location.Y + 64);
         }
 
@@ -872,12 +865,9 @@ namespace Ixnefen.Widget
         private void ShortcutDelete(String excludeFileName)
         {
             DirectoryInfo di = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
-            FileInfo fi;
 
-            foreach (FileInfo f in di.GetFiles("*.lnk"))
+            foreach (FileInfo fi in di.GetFiles("*.lnk"))
             {
-                fi = f;
-
                 // The comparison is made on the full path. An empty exclude name matches no file,
                 // so every tagged shortcut is deleted.
                 if (fi.FullName.Equals(excludeFileName, StringComparison.CurrentCultureIgnoreCase))

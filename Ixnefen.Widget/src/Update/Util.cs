@@ -151,11 +151,11 @@ namespace Ixnefen.Widget.Update
 		public static string GetByteString(long size, int digits)
 		{
 			if(size < 1024)							return string.Format("{0}Byte",size.ToString());
-			if(size < 1024*1024)					return string.Format("{0}KB",Math.Round((double)size/(double)(1024),digits));
-			if(size < 1024*1024*1024)				return string.Format("{0}MB",Math.Round((double)size/(double)(1024*1024),digits));
+			if(size < 1024*1024)					return string.Format("{0}KB",Math.Round((double)size/1024,digits));
+			if(size < 1024*1024*1024)				return string.Format("{0}MB",Math.Round((double)size/(1024*1024),digits));
 
 			// Everything from 1 GB up stays in GB, e.g. 5 TB shows as "5120GB".
-			return									string.Format("{0}GB",Math.Round((double)size/(double)(1024*1024*1024),digits));
+			return									string.Format("{0}GB",Math.Round((double)size/(1024*1024*1024),digits));
 		}	//end method GetByteString
 	}
 }
