@@ -78,7 +78,7 @@ namespace VelvoMex
 
 				if (StartPage > PaggingSetSize)
 				{
-					Navi_string.Append("<a href=" + string.Format(MoveURL, StartPage - PaggingSetSize).ToString() + ">" + GoPrevSetSizeString + "</a>");
+					Navi_string.Append("<a href=" + string.Format(MoveURL, StartPage - PaggingSetSize) + ">" + GoPrevSetSizeString + "</a>");
 					if(this.ViewFirst)
 						Navi_string.Append(NumberGuBun+"<a href="+ string.Format(MoveURL,"1") + "><font style='"+PageNumFontStyle+"'>1...</font></a>");
 						

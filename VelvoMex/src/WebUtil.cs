@@ -141,7 +141,7 @@ namespace VelvoMex
             {
                 if (idx == splitChar.Length)
                 {
-                    rtnValue += Dr[colid].ToString().ToString();
+                    rtnValue += Dr[colid].ToString();
                 }
                 else
                 {
@@ -161,7 +161,7 @@ namespace VelvoMex
             {
                 if (idx == splitChar.Length)
                 {
-                    rtnValue += Dr[colname].ToString().ToString();
+                    rtnValue += Dr[colname].ToString();
                 }
                 else
                 {
